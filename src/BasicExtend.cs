@@ -114,9 +114,9 @@ public static class BasicExtend
     /// </summary>
     public static Vector3 GetPostion(this MonoBehaviour mono)
     {
-        // A destroyed component compares equal to null in Unity. Accessing its transform here
-        // would still throw.
-        if (mono.gameObject != null)
+        // A destroyed component compares equal to null in Unity, and its gameObject would throw,
+        // so the component itself is checked.
+        if (mono != null)
         {
             return mono.transform.position;
         }

@@ -252,9 +252,9 @@ public class MeleeSoldier : SoldierBase
                 SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_Shot, ThrowPos.position);
                 GameObject obj = Utils.CreateGameObject(ThrowObject, ThrowPos.position);
                 obj.SetEulerAngle(transform.localEulerAngles);
-                // The thrown object must carry a CrossbowArrow. That component deals the damage
+                // The thrown object must carry a NormalArrow. That component deals the damage
                 // when it arrives.
-                obj.GetComponent<CrossbowArrow>().SetTarget(gameObject, mTarget, Attack);
+                obj.GetComponent<NormalArrow>().SetTarget(gameObject, mTarget, Attack);
                 obj.transform.LookAt(mTarget);
             }
         }

@@ -61,6 +61,14 @@ public partial class ResultDialog : MonoEnhanced
     }
 
     /// <summary>
+    /// 面板滑入后显示领取按钮
+    /// </summary>
+    void OnTweenEnd()
+    {
+        ObtainButton.Show();
+    }
+
+    /// <summary>
     /// 翻倍奖励
     /// </summary>
     void OnClickDouble()
