@@ -27,7 +27,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
     }
 
     public static class Physics
@@ -54,7 +53,7 @@ namespace UnityEngine
                 if (t >= 0 && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * t };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
@@ -103,7 +102,6 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position;
     }
 
     /// <summary>The player's typed taps and keys, each held for one frame.</summary>
@@ -120,7 +118,7 @@ namespace UnityEngine
         {
             if (index >= touchCount)
                 throw new ArgumentException("Index out of bounds.");
-            return new Touch { fingerId = 0, position = new Vector2(mousePosition.x, mousePosition.y) };
+            return new Touch { fingerId = 0 };
         }
     }
 
