@@ -39,7 +39,7 @@ public class BattleSystem : SingletonMono<BattleSystem>
         return Buildings.Find(b => b != null && b.UnitID == unitId && b.InstanceID == instanceId);
     }
 
-    static bool IsAlive(UnitBase unit)
+    public static bool IsAlive(UnitBase unit)
     {
         return unit != null && unit.uStatus != UnitStatus.Death;
     }

@@ -58,7 +58,7 @@ public class EnemySoldier : SoldierBase
     {
         var battle = BattleSystem.Instance;
         var units = battle.Soldiers.Where(s => !(s is MeleeSoldier m && m.IsOnWall)).Cast<UnitBase>().Concat(battle.Buildings);
-        return units.Where(u => u != null && u.uStatus != UnitStatus.Death)
+        return units.Where(BattleSystem.IsAlive)
             .OrderBy(u => Vector3.Distance(u.transform.position, transform.position))
             .Select(u => u.transform).FirstOrDefault();
     }
