@@ -31,9 +31,9 @@ namespace UnityEngine
 
     public static class Physics
     {
-        internal static IEnumerable<Collider> Active()
+        internal static List<Collider> Active()
         {
-            return Player.world.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToList();
         }
 
         /// <summary>The nearest enabled collider that the ray enters.</summary>
@@ -64,7 +64,7 @@ namespace UnityEngine
         // Overlapping pairs, one of them a trigger, get OnTriggerEnter once and OnTriggerExit when they part.
         internal static void Step()
         {
-            var all = Active().ToList();
+            var all = Active();
             contacts.RemoveWhere(p => !all.Contains(p.Item1) || !all.Contains(p.Item2));
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
