@@ -33,6 +33,7 @@ public class EnemySoldier : SoldierBase
         if (Vector3.Distance(mTarget.position, transform.position) > AttackDistance)
         {
             uStatus = UnitStatus.FollowTarget;
+            mNavAgent.isStopped = false;
             mNavAgent.SetDestination(mTarget.position);
             return;
         }

@@ -677,9 +677,8 @@ public class MainPanel : MonoEnhanced
     //是否指针不在UI上
     bool IsNotOnUI()
     {
-        // Reads touch 0 and does not use the mouse position. With no active touch, Input.GetTouch
-        // throws an exception.
-        if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+        // Reads touch 0, or the mouse (pointer -1) when no touch is active.
+        if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
         {
             return true;
         }

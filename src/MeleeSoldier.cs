@@ -118,10 +118,11 @@ public class MeleeSoldier : SoldierBase
             mAnim.SetBool("Run", false);
             return;
         }
+        mNavAgent.isStopped = false;
         mNavAgent.SetDestination(mTarget.position);
         transform.LookAt(mTarget);
         // Once within AttackDistance the agent is stopped and its path cleared, so it does not
-        // push into the target while attacking.
+        // push into the target while attacking. Following again starts it above.
         if (Vector3.Distance(mTarget.position, transform.position) <= AttackDistance)//到达目标范围内
         {
             uStatus = UnitStatus.Attacking;
@@ -148,10 +149,11 @@ public class MeleeSoldier : SoldierBase
                 if (Vector3.Distance(mTarget.position, transform.position) <= AttackDistance)
                 {
                     AttackTimer = 0;
-                    // The dead target is kept in mTarget here. OnIdle then looks for a new one
-                    // among Targets.
+                    // The dead target is dropped here. OnIdle then looks for a new one among
+                    // Targets.
                     if (mTarget.GetComponent<UnitBase>().uStatus == UnitStatus.Death)
                     {
+                        mTarget = null;
                         uStatus = UnitStatus.Idle;
                         mAnim.ResetTrigger("Attack");
                     }
@@ -171,8 +173,9 @@ public class MeleeSoldier : SoldierBase
                 {
                     if (IsOnWall)// 在墙上
                     {
-                        // A wall unit cannot chase, so a target out of range is dropped back to
-                        // Idle to look for a closer one.
+                        // A wall unit cannot chase, so a target out of range is dropped and the
+                        // unit goes back to Idle to look for a closer one.
+                        mTarget = null;
                         uStatus = UnitStatus.Idle;
                         AttackTimer = 0;
                         mAnim.ResetTrigger("Attack");
@@ -502,9 +505,9 @@ public class MeleeSoldier : SoldierBase
             }
         }
 
-        // The global reduction is subtracted from each hit. A reduction larger than the hit raises
-        // HP instead of lowering it.
-        HP -= damage - SingletonMono<GamingManager>.Instance.AdditionDamageMinus;
+        // The global reduction is subtracted from each hit. A reduction larger than the hit leaves
+        // HP as it is.
+        HP -= Mathf.Max(0, damage - SingletonMono<GamingManager>.Instance.AdditionDamageMinus);
         if (HP <= 0)
         {
             HP = 0;

@@ -43,11 +43,14 @@ public class NormalArrow : MonoBehaviour
     {
         if (TargetUnit == null)
         {
+            Destroy(gameObject);
             return;
         }
 
-        // Hits only on near contact within 0.05 units. The target component is chosen by its tag.
-        if ((Vector3.Distance(transform.position, TargetUnit.position) < 0.05f))
+        // Hits when the target is nearer than this frame's move (at least 0.05 units), so a long step
+        // does not skip past it. The target component is chosen by its tag.
+        Vector3 step = (moveDirection.normalized * speed + Vector3.up * (verticalSpeed - gravity * (TotalTime + Time.deltaTime))) * Time.deltaTime;
+        if ((Vector3.Distance(transform.position, TargetUnit.position) < Mathf.Max(0.05f, step.magnitude)))
         {
             if (TargetUnit.CompareTag("Soldier") || TargetUnit.CompareTag("Enemy"))
             {

@@ -34,10 +34,14 @@ public class ThrowStone : MonoBehaviour
                 // Moves straight toward the point at 5.25 units per second.
                 transform.position += transform.forward * 5.25f * Time.deltaTime ;
             }
+            else if (!mCollider.enabled)
+            {
+                // The collider is switched on when the stone lands; the triggers fill Targets
+                // before the next frame applies the damage.
+                mCollider.enabled = true;
+            }
             else
             {
-                // The collider is switched on in the same frame that the damage is applied.
-                mCollider.enabled = true;
                 IsThrowing = false;
                 SingletonMono<EffectManager>.Instance.CreateEffectAtPoint(sParticleType.Particle_HitEffect, transform.position);
                 SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_Explose, transform.position);

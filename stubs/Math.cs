@@ -54,5 +54,7 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180f;
         public static float Atan(float f) { return MathF.Atan(f); }
         public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
     }
 }

@@ -76,7 +76,7 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    /// <summary>Moves straight to its destination at speed; SetDestination starts it moving.</summary>
+    /// <summary>Moves straight to its destination at speed while not stopped.</summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed;
@@ -86,7 +86,6 @@ namespace UnityEngine.AI
         public bool SetDestination(Vector3 target)
         {
             destination = target;
-            isStopped = false;
             return true;
         }
 

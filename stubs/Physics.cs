@@ -104,13 +104,13 @@ namespace UnityEngine
         public int fingerId;
     }
 
-    /// <summary>The player's typed taps and keys, each held for one frame.</summary>
+    /// <summary>The player's typed taps (mouse clicks, no touches) and keys, each held for one frame.</summary>
     public static class Input
     {
         internal static bool tapped;
         internal static KeyCode key;
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount { get { return tapped ? 1 : 0; } }
+        public static int touchCount { get { return 0; } }
         public static bool GetMouseButtonDown(int button) { return tapped && button == 0; }
         public static bool GetKeyDown(KeyCode k) { return k != KeyCode.None && key == k; }
 

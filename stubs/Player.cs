@@ -13,13 +13,13 @@ namespace UnityEngine
 {
     public static class Player
     {
-        const float MaxDelta = 0.005f;
+        const float MaxDelta = 1 / 60f;
         internal static readonly List<GameObject> world = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(Object obj, float t)> destroys = new List<(Object, float)>();
         public static bool running { get; private set; } = true;
 
-        /// <summary>One frame with Time.deltaTime never above 5 ms: at a faster timeScale the real step is shorter.</summary>
+        /// <summary>One frame with Time.deltaTime never above 1/60 s: at a faster timeScale the real step is shorter.</summary>
         public static void Frame()
         {
             Time.deltaTime = Time.timeScale > 1 ? MaxDelta : MaxDelta * Time.timeScale;

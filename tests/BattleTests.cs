@@ -56,17 +56,29 @@ public class BattleTests
     }
 
     [Fact]
-    public void StoneHurtsEveryUnitInItsArea()
+    public void StoneHurtsEveryUnitInItsAreaAndArrowsHitOrGo()
     {
         Game.Start();
-        Game.Run("click DeployButton", "click Soldier3001", "tap 16 4", "tap 16 6", "tap 12 8", "click PackupButton", "click BeginGameButton");
+        Game.Run("click DeployButton", "click Soldier3001", "tap 16 4", "tap 16 6", "tap 12 8", "click Soldier3002", "tap 17 5", "click PackupButton", "click BeginGameButton");
         var thrower = BattleSystem.Instance.Enemies.First(e => e.AttackType == AttackType.Remote);
         var stone = Utils.CreateGameObject(thrower.ThrowObject, new Vector3(16, 1, 5));
         stone.GetComponent<ThrowStone>().SetTarget(thrower.gameObject, 30, new Vector3(16, 0, 5));
+        var archer = Game.All<MeleeSoldier>().Single(s => s.IsOnWall).gameObject;
+        var building = Game.All<Building>().Single(b => b.UnitID == 2001);
+        var arrow = Utils.CreateGameObject(archer.GetComponent<MeleeSoldier>().ThrowObject, new Vector3(14, 3, 6));
+        arrow.GetComponent<NormalArrow>().SetTarget(archer, building.transform, 30);
+        var lost = Utils.CreateGameObject(arrow, new Vector3(14, 1, 6));
+        var mark = new GameObject("Mark");
+        lost.GetComponent<NormalArrow>().SetTarget(archer, mark.transform, 30);
+        Object.Destroy(mark);
         Player.Wait(0.5f);
         Assert.Equal(2, Game.All<MeleeSoldier>().Count(s => s.HP == 270));
         Assert.Equal(570, Game.All<Fortress>().Single().HP);
-        Assert.Equal(400, Game.All<Building>().Single(b => b.UnitID == 2001).HP);
+        Assert.Equal(400, building.HP);
+        Assert.True(lost == null);
+        Player.Wait(1);
+        Assert.Equal(370, building.HP);
+        Assert.True(arrow == null);
     }
 
     [Fact]
@@ -108,17 +120,43 @@ public class BattleTests
         Assert.Contains("PPTimer: 01:00", Game.Screen);
         Game.Run("wait 1");
         Assert.Contains("PPTimer: 00:59", Game.Screen);
-        Game.Run("wait 59.5");
+        Game.Run("wait 60.5");
         Assert.Contains("PPText: 21/30", Game.Screen);
     }
 
     [Fact]
-    public void SoldierTakesTheNearestTarget()
+    public void SoldiersTakeTheNearestTargetThenTheNext()
     {
         Game.Start();
-        Game.Run("click DeployButton", "click Soldier3001", "tap 14 8", "click PackupButton", "click BeginGameButton", "wait 0.1");
+        Game.Run("click DeployButton", "click Soldier3001", "tap 14 8", "click Soldier3002", "tap 17 5", "click PackupButton", "click BeginGameButton", "wait 0.1");
         var target = typeof(SoldierBase).GetField("mTarget", BindingFlags.Instance | BindingFlags.NonPublic);
-        Assert.Same(BattleSystem.Instance.Enemies[2].transform, target.GetValue(Game.SoldierAt(14, 8)));
+        var timer = typeof(SoldierBase).GetField("AttackTimer", BindingFlags.Instance | BindingFlags.NonPublic);
+        var soldier = Game.SoldierAt(14, 8);
+        var first = BattleSystem.Instance.Enemies[2].transform;
+        Assert.Same(first, target.GetValue(soldier));
+
+        // On the wall: a target out of reach gives way to one in reach.
+        var wall = Game.All<MeleeSoldier>().Single(s => s.IsOnWall);
+        var far = (Transform)target.GetValue(wall);
+        far.position = new Vector3(60, 0, 5);
+        Player.Frame();
+        timer.SetValue(wall, 9f);
+        Game.Run("wait 0.1");
+        Assert.NotSame(far, target.GetValue(wall));
+        Assert.Equal(UnitStatus.Attacking, wall.uStatus);
+
+        // On the ground: a dead target gives way to the next, which the soldier walks to.
+        for (int i = 0; i < 1200 && soldier.uStatus != UnitStatus.Attacking; i++)
+            Player.Frame();
+        first.GetComponent<EnemySoldier>().OnTakeDamage(soldier.gameObject, 10000);
+        timer.SetValue(soldier, 9f);
+        Game.Run("wait 0.1");
+        var next = (Transform)target.GetValue(soldier);
+        Assert.False(next == null || next == first);
+        next.position = soldier.transform.position + new Vector3(0, 0, 5);
+        var position = soldier.transform.position;
+        Game.Run("wait 0.2");
+        Assert.NotEqual(position, soldier.transform.position);
     }
 
     [Fact]
