@@ -63,13 +63,13 @@ public class BattleTests
         var thrower = BattleSystem.Instance.Enemies.First(e => e.AttackType == AttackType.Remote);
         var stone = Utils.CreateGameObject(thrower.ThrowObject, new Vector3(16, 1, 5));
         stone.GetComponent<ThrowStone>().SetTarget(thrower.gameObject, 30, new Vector3(16, 0, 5));
-        var archer = Game.All<MeleeSoldier>().Single(s => s.IsOnWall).gameObject;
+        var archer = Game.All<MeleeSoldier>().Single(s => s.IsOnWall);
         var building = Game.All<Building>().Single(b => b.UnitID == 2001);
-        var arrow = Utils.CreateGameObject(archer.GetComponent<MeleeSoldier>().ThrowObject, new Vector3(14, 3, 6));
-        arrow.GetComponent<NormalArrow>().SetTarget(archer, building.transform, 30);
-        var lost = Utils.CreateGameObject(arrow, new Vector3(14, 1, 6));
+        var arrow = Utils.CreateGameObject(archer.ThrowObject, new Vector3(14, 3, 6));
+        arrow.GetComponent<NormalArrow>().SetTarget(archer.gameObject, building.transform, 30);
+        var lost = Utils.CreateGameObject(archer.ThrowObject, new Vector3(14, 1, 6));
         var mark = new GameObject("Mark");
-        lost.GetComponent<NormalArrow>().SetTarget(archer, mark.transform, 30);
+        lost.GetComponent<NormalArrow>().SetTarget(archer.gameObject, mark.transform, 30);
         Object.Destroy(mark);
         Player.Wait(0.5f);
         Assert.Equal(2, Game.All<MeleeSoldier>().Count(s => s.HP == 270));
