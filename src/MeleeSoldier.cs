@@ -38,7 +38,7 @@ public class MeleeSoldier : SoldierBase
     {
         // Units stay frozen outside a battle, so the state machine only runs while BattleSystem
         // reports IsBattling.
-        if (!SingletonMono<BattleSystem>.Instance.IsBattling)
+        if (!BattleSystem.Instance.IsBattling)
         {
             return;
         }
@@ -247,12 +247,12 @@ public class MeleeSoldier : SoldierBase
             }
             if (AttackType == AttackType.Recent)
             {
-                SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_MeleeAttack, mTarget.position);
+                AudioManager.Instance.PlaySoundAtPoint(sAudioType.Sound_MeleeAttack, mTarget.position);
                 mBase.OnTakeDamage(gameObject, Attack);
             }
             else
             {
-                SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_Shot, ThrowPos.position);
+                AudioManager.Instance.PlaySoundAtPoint(sAudioType.Sound_Shot, ThrowPos.position);
                 GameObject obj = Utils.CreateGameObject(ThrowObject, ThrowPos.position);
                 obj.SetEulerAngle(transform.localEulerAngles);
                 // The thrown object must carry a NormalArrow. That component deals the damage
@@ -294,9 +294,9 @@ public class MeleeSoldier : SoldierBase
         mData.PosZ = transform.position.z;
         mData.GridIDs = new int[1];
         mData.GridIDs[0] = CurrentGrid.GridIndex;
-        SingletonMono<GamingManager>.Instance.AddMapUnit(mData);
+        GamingManager.Instance.AddMapUnit(mData);
         OrigionPos = transform.position;
-        SingletonMono<BattleSystem>.Instance.AddSoldier(this);
+        BattleSystem.Instance.AddSoldier(this);
         // SoldierPrice rows are indexed from unit 3001, so UnitID 3005 reads row 4. An id below
         // 3001 would be out of range.
         SellPrice = ConstData.SoldierPrice[UnitID - 3001, 1];
@@ -317,11 +317,11 @@ public class MeleeSoldier : SoldierBase
         wData.PosX = transform.position.x;
         wData.PosZ = transform.position.z;
         wData.PosY = transform.position.y;
-        SingletonMono<GamingManager>.Instance.AddWallUnit(wData);
+        GamingManager.Instance.AddWallUnit(wData);
         // A wall unit gets a wider detection sphere and 1.6 times the reach. For example, a reach
         // of 5 becomes 8.
         mCollider.radius = 16;
-        SingletonMono<BattleSystem>.Instance.AddSoldier(this);
+        BattleSystem.Instance.AddSoldier(this);
         AttackDistance *= 1.6f;
         SellPrice = ConstData.SoldierPrice[UnitID - 3001, 1];
         if (AttackType == AttackType.Remote)
@@ -345,7 +345,7 @@ public class MeleeSoldier : SoldierBase
         CurrentGrid.SetUnitObj(gameObject);
         SellPrice = ConstData.SoldierPrice[UnitID - 3001, 1];
         OrigionPos = transform.position;
-        SingletonMono<BattleSystem>.Instance.AddSoldier(this);
+        BattleSystem.Instance.AddSoldier(this);
         // Components are fetched again here in case this runs before Awake.
         mNavAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
         mCollider = GetComponent<SphereCollider>();
@@ -362,7 +362,7 @@ public class MeleeSoldier : SoldierBase
         InstanceID = wData.InstanceID;
         SellPrice = ConstData.SoldierPrice[UnitID - 3001, 1];
         OrigionPos = transform.position;
-        SingletonMono<BattleSystem>.Instance.AddSoldier(this);
+        BattleSystem.Instance.AddSoldier(this);
         mNavAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
         mCollider = GetComponent<SphereCollider>();
         mCollider.radius = 16;
@@ -370,7 +370,7 @@ public class MeleeSoldier : SoldierBase
         // would multiply the reach twice.
         AttackDistance *= 1.6f;
         // Takes the wall slot back from the fortress that the save refers to.
-        SingletonMono<BattleSystem>.Instance.GetBuildingByID(wData.WallID, wData.WallInstanceID).transform.GetComponent<Fortress>().SetDeployUnit(gameObject);
+        BattleSystem.Instance.GetBuildingByID(wData.WallID, wData.WallInstanceID).transform.GetComponent<Fortress>().SetDeployUnit(gameObject);
         if (AttackType == AttackType.Remote)
         {
             AttackRangeObj?.Hide();
@@ -383,17 +383,17 @@ public class MeleeSoldier : SoldierBase
         wData.PosY = pos.y;
         wData.PosZ = pos.z;
         transform.position = pos;
-        SingletonMono<GamingManager>.Instance.UpdateWallUnitInfo(wData);
+        GamingManager.Instance.UpdateWallUnitInfo(wData);
     }
 
     public void OnSellUnit(bool sellByFortress = false)
     {
         // Always removes the wall record. The fortress is told only when the sale did not come
         // from the fortress itself.
-        SingletonMono<GamingManager>.Instance.RemoveWallUnit(InstanceID, UnitID);
+        GamingManager.Instance.RemoveWallUnit(InstanceID, UnitID);
         if (!sellByFortress)
         {
-            SingletonMono<BattleSystem>.Instance.GetBuildingByID(wData.WallID, wData.WallInstanceID).transform.GetComponent<Fortress>().RemoveWallUnit(gameObject);
+            BattleSystem.Instance.GetBuildingByID(wData.WallID, wData.WallInstanceID).transform.GetComponent<Fortress>().RemoveWallUnit(gameObject);
         }
     }
     public override void UpgradePosInfo()
@@ -402,7 +402,7 @@ public class MeleeSoldier : SoldierBase
         mData.PosX = transform.position.x;
         mData.PosZ = transform.position.z;
         mData.GridIDs[0] = CurrentGrid.GridIndex;
-        SingletonMono<GamingManager>.Instance.UpdateMapUnitInfo(mData);
+        GamingManager.Instance.UpdateMapUnitInfo(mData);
         OrigionPos = transform.position;
     }
 
@@ -428,12 +428,12 @@ public class MeleeSoldier : SoldierBase
             if (UnitID == 3017)
             {
                 mData = ConstData.GetNewSoldier(UnitID - 1);
-                mUpdateInfo = SingletonMono<GamingManager>.Instance.GetUpateInfo(UnitID - 1);
+                mUpdateInfo = GamingManager.Instance.GetUpateInfo(UnitID - 1);
             }
             else
             {
                 mData = ConstData.GetNewSoldier(UnitID);
-                mUpdateInfo = SingletonMono<GamingManager>.Instance.GetUpateInfo(UnitID);
+                mUpdateInfo = GamingManager.Instance.GetUpateInfo(UnitID);
             }
             // At level 2, unit 3017 gets 300 + 25*2 = 350 extra HP and 20 + 4*2 = 28 extra attack.
             // LevelDatas is indexed from level 1.
@@ -443,14 +443,14 @@ public class MeleeSoldier : SoldierBase
             if (AttackType == AttackType.Remote)
             {
                 // Ranged and melee units each get their own global attack bonus.
-                Attack += SingletonMono<GamingManager>.Instance.AdditionRemoteAttack;
+                Attack += GamingManager.Instance.AdditionRemoteAttack;
             }
             else
             {
-                Attack += SingletonMono<GamingManager>.Instance.AdditionAttack;
+                Attack += GamingManager.Instance.AdditionAttack;
             }
         }
-        mNavAgent.speed = (MoveSpeed + SingletonMono<GamingManager>.Instance.AdditionSpeed);
+        mNavAgent.speed = (MoveSpeed + GamingManager.Instance.AdditionSpeed);
     }
 
     public override void OnTakeTarget(GameObject source)
@@ -507,7 +507,7 @@ public class MeleeSoldier : SoldierBase
 
         // The global reduction is subtracted from each hit. A reduction larger than the hit leaves
         // HP as it is.
-        HP -= Mathf.Max(0, damage - SingletonMono<GamingManager>.Instance.AdditionDamageMinus);
+        HP -= Mathf.Max(0, damage - GamingManager.Instance.AdditionDamageMinus);
         if (HP <= 0)
         {
             HP = 0;
@@ -527,11 +527,11 @@ public class MeleeSoldier : SoldierBase
         CurrentGrid?.CleanUnit();
         mNavAgent.isStopped = true;
         mNavAgent.ResetPath();
-        SingletonMono<BattleSystem>.Instance.AddDeathUnit(this);
-        SingletonMono<BattleSystem>.Instance.RemoveSoldier(this);
-        SingletonMono<GamingManager>.Instance.OnAddPopulation(-1);
-        SingletonMono<GamingManager>.Instance.MapUnits.Remove(gameObject);
-        SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_SoldierDead, transform.position);
+        BattleSystem.Instance.AddDeathUnit(this);
+        BattleSystem.Instance.RemoveSoldier(this);
+        GamingManager.Instance.OnAddPopulation(-1);
+        GamingManager.Instance.MapUnits.Remove(gameObject);
+        AudioManager.Instance.PlaySoundAtPoint(sAudioType.Sound_SoldierDead, transform.position);
         Destroy(gameObject, 2.5f);
     }
 
@@ -545,11 +545,11 @@ public class MeleeSoldier : SoldierBase
         mAnim.ResetTrigger("Attack");
         mAnim.SetBool("Run", false);
         mAnim.SetBool("Death", true);
-        SingletonMono<GamingManager>.Instance.OnAddPopulation(-1);
-        SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_SoldierDead, transform.position);
-        SingletonMono<BattleSystem>.Instance.AddDeathUnit(this);
-        SingletonMono<BattleSystem>.Instance.RemoveSoldier(this);
-        SingletonMono<GamingManager>.Instance.WallObjs.Remove(gameObject);
+        GamingManager.Instance.OnAddPopulation(-1);
+        AudioManager.Instance.PlaySoundAtPoint(sAudioType.Sound_SoldierDead, transform.position);
+        BattleSystem.Instance.AddDeathUnit(this);
+        BattleSystem.Instance.RemoveSoldier(this);
+        GamingManager.Instance.WallObjs.Remove(gameObject);
         Destroy(gameObject);
     }
 

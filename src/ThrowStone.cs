@@ -43,8 +43,8 @@ public class ThrowStone : MonoBehaviour
             else
             {
                 IsThrowing = false;
-                SingletonMono<EffectManager>.Instance.CreateEffectAtPoint(sParticleType.Particle_HitEffect, transform.position);
-                SingletonMono<AudioManager>.Instance.PlaySoundAtPoint(sAudioType.Sound_Explose, transform.position);
+                EffectManager.Instance.CreateEffectAtPoint(sParticleType.Particle_HitEffect, transform.position);
+                AudioManager.Instance.PlaySoundAtPoint(sAudioType.Sound_Explose, transform.position);
                 foreach (var item in Targets)
                 {
                     // Anything tagged Soldier must be a MeleeSoldier. Other targets must have a
