@@ -202,7 +202,7 @@ public class MainPanel : MonoEnhanced
                                         return;
                                     }
                                     else
-                                        mSellPrice = (int)(ConstData.BuildingPrice[mBuilding.UnitID - 2001] * 0.8f * ((float)mBuilding.HP / (float)mBuilding.MaxHP));
+                                        mSellPrice = (int)(ConstData.BuildingPrice[mBuilding.UnitID - 2001] * 0.8f * ((float)mBuilding.HP / mBuilding.MaxHP));
                                     string msg = "是否要回收该单位\n回收价格:" + mSellPrice.ToString();
                                     ConfirmDialog.DisplayConfirm(msg, SellUnitCallback, OnCancelOperation);
                                     IsProcessing = true;
@@ -244,7 +244,7 @@ public class MainPanel : MonoEnhanced
                                     // fortress IDs start at 1001. For example, price 300 at full
                                     // HP sells for 240.
                                     mSellPrice = (int)(ConstData.FortressAttrs[mBuilding.UnitID - 1001, 
-                                                        3] * 0.8f * ((float)mBuilding.HP / (float)mBuilding.MaxHP));
+                                                        3] * 0.8f * ((float)mBuilding.HP / mBuilding.MaxHP));
                                     //判断是否有部署单位
                                     var tempTower = mBuilding.GetComponent<Fortress>();
                                     // Units deployed on the wall are sold together with it, so
@@ -279,12 +279,12 @@ public class MainPanel : MonoEnhanced
                                         if (mBuilding.CompareTag("Building"))  //是建筑物
                                         {
                                             mRepairPrice = (int)(ConstData.BuildingAttrs[mBuilding.UnitID - 2001]
-                                                   * ((float)(mBuilding.MaxHP - mBuilding.HP) / (float)mBuilding.MaxHP));
+                                                   * ((float)(mBuilding.MaxHP - mBuilding.HP) / mBuilding.MaxHP));
                                         }
                                         else                                        //最后都不是就是城墙
                                         {
                                             mRepairPrice = (int)(ConstData.FortressAttrs[mBuilding.UnitID - 1001, 
-                                                                  3] * ((float)(mBuilding.MaxHP - mBuilding.HP) / (float)mBuilding.MaxHP));
+                                                                  3] * ((float)(mBuilding.MaxHP - mBuilding.HP) / mBuilding.MaxHP));
                                         }
                                         string msg = "是否要维修该单位\n维修费用:" + mRepairPrice.ToString();
                                         ConfirmDialog.DisplayConfirm(msg, RepairUnitCallback, OnCancelOperation);

@@ -30,8 +30,7 @@ public class NormalArrow : MonoBehaviour
         verticalSpeed = gravity * t_totalTime;
         transform.LookAt(TargetUnit);
         // The launch pitch comes from the ratio of the vertical and horizontal speeds.
-        double temp = Mathf.Atan(verticalSpeed / speed);
-        angle = (float)(Mathf.Rad2Deg * temp);
+        angle = Mathf.Rad2Deg * Mathf.Atan(verticalSpeed / speed);
         transform.localEulerAngles = new Vector3(-angle, transform.localEulerAngles.y, transform.localEulerAngles.z);
         angleSpeed = (angle / speed);
         // The direction is fixed at launch, so a moving target is not followed. The hit test still
