@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BattleSystem : SingletonMono<BattleSystem>
 {
-    const int BattlePP = 10;        //每场战斗消耗的体力
+    public const int BattlePP = 10;        //每场战斗消耗的体力
 
     [SerializeField] Transform[] SpawnPoints;       //敌人出生点
     [SerializeField] GameObject[] EnemyPrefabs;     //敌人预制体

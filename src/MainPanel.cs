@@ -602,7 +602,7 @@ public class MainPanel : MonoEnhanced
     void OnClickBeginGame()
     {
         // Starting a battle needs at least 10 stamina. UI index 1 is the battle screen.
-        if (GamingManager.Instance.PlayerPP >= 10)
+        if (GamingManager.Instance.PlayerPP >= BattleSystem.BattlePP)
         {
             UIManager.Instance.ShowUI(1);
             BattleSystem.Instance.OnBattleBegin();
